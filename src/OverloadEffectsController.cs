@@ -3,7 +3,7 @@ using ElleLia.Core.Effects.Data;
 using ElleLia.Core.Effects.Logic;
 using ElleLia.Core.Statistics.Data;
 using ElleLia.Core.Statistics.Logic;
-using ElleLia.VF.Items.Inventory.Data.OverloadEffect;
+using static ElleLia.VF.Items.Inventory.Data.OverloadEffect;
 using ElleLia.VF.Movement.Data;
 using ElleLia.VF.Movement.Logic;
 using ElleLia.VF.Notification.Logic;

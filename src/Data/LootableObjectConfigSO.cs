@@ -1,4 +1,3 @@
-using ElleLia.VF.Featurable.Data;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Localization;

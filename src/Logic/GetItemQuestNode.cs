@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Loggers;
-using ElleLia.Core.Quests.Data;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Logic;
-using ElleLia.VF.Common;
 using ElleLia.VF.Items.Data;
 using TMPro;
 using UnityEngine;

@@ -10,7 +10,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         /// <summary>
         /// Adds set of game items to inventory.
         /// </summary>
-        public static void SetLoot(LootData[] p_loot, IInventoryObjectManager p_inventory, bool p_breakAddingOnFailed = false, float p_additionalChance = 0f,
+        public static void SetLoot(this LootData[] p_loot, IInventoryObjectManager p_inventory, bool p_breakAddingOnFailed = false, float p_additionalChance = 0f,
             float p_additionalAmountPercentage = 0f)
         {
             if (p_loot == null || p_loot.Length <= 0)

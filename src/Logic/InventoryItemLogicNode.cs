@@ -1,7 +1,6 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Quests.Logic;
 using ElleLia.Core.Save.Logic;
-using ElleLia.VF.Common;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Save.Logic;
 using UnityEngine;

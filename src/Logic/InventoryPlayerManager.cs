@@ -1,5 +1,4 @@
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Locator;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Data;
 using ElleLia.VF.Items.Logic;

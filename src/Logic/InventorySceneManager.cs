@@ -6,7 +6,6 @@ using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Effects.Logic;
 using ElleLia.Core.Time.Data;
 using ElleLia.Core.Time.Logic;
-using ElleLia.Locator;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Data;
 

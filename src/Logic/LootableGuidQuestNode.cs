@@ -1,9 +1,6 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Identification.Logic;
-using ElleLia.Core.Loggers;
-using ElleLia.Core.Quests.Data;
 using ElleLia.Core.Quests.Logic;
-using ElleLia.VF.Common;
 using ElleLia.VF.Interaction.Logic;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,11 +1,8 @@
 using System;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Effects.Data;
-using ElleLia.Core.Emitting.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.Core.Statistics.Logic;
-using ElleLia.Locator;
-using Sirenix.Serialization;
 using UnityEngine;
 
 namespace ElleLia.VF.Items.Inventory.Logic

@@ -1,9 +1,7 @@
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Effects.Logic;
-using ElleLia.Core.Emitting.Data;
 using ElleLia.Core.Statistics.Logic;
-using ElleLia.Locator;
 using ElleLia.VF.Save.Logic;
 using UnityEngine;
 

@@ -12,6 +12,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
     /// </summary>
     public class InventorySlotInfo
     {
+        public InventoryUIController Owner;
         public InventorySlot Slot;
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ElleLia.Core.Architecture.Data;
-using ElleLia.Core.Architecture.Extensions;
 using ElleLia.Core.Statistics.Logic;
 using ElleLia.Core.UI.Logic;
 using ElleLia.VF.Items.Data;

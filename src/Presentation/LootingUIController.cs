@@ -6,7 +6,6 @@ using ElleLia.Core.UI.Logic;
 using ElleLia.Helpers;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Items.Data;
-using ElleLia.VF.Items.Data.Events;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Items.Presentation;
 using ElleLia.VF.Movement.Logic;

@@ -1,4 +1,3 @@
-using ElleLia.Core;
 using UnityEngine;
 using Zenject;
 

@@ -1,0 +1,45 @@
+// Stand-in for the localization package's LocalizedString: a table and entry looked up in the selected locale.
+using System;
+using UnityEngine.Localization.Settings;
+
+namespace UnityEngine.Localization
+{
+    /// <summary>
+    /// Reference to one entry of a string table.
+    /// </summary>
+    [Serializable]
+    public class LocalizedString
+    {
+        [SerializeField] private string _tableReference;
+        [SerializeField] private string _tableEntryReference;
+
+        public LocalizedString()
+        {
+        }
+
+        public LocalizedString(string p_table, string p_entry)
+        {
+            _tableReference = p_table;
+            _tableEntryReference = p_entry;
+        }
+
+        public string TableReference
+        {
+            get => _tableReference;
+            set => _tableReference = value;
+        }
+
+        public string TableEntryReference
+        {
+            get => _tableEntryReference;
+            set => _tableEntryReference = value;
+        }
+
+        public string GetLocalizedString() => LocalizationSettings.GetString(_tableReference, _tableEntryReference);
+
+        /// <summary>
+        /// The entry with {0}, {1}... replaced by the arguments.
+        /// </summary>
+        public string GetLocalizedString(params object[] p_args) => string.Format(GetLocalizedString(), p_args);
+    }
+}
