@@ -8,7 +8,7 @@ using UnityEngine;
 namespace ElleLia.VF.Items.Inventory.Logic
 {
     /// <summary>
-    /// Effect condition that is met once the carried weight drops below the max weight statistic.
+    /// Effect condition that is met once the carried weight is no longer above the max weight statistic.
     /// </summary>
     public class OverloadEffectCondition : ICondition
     {
@@ -121,9 +121,9 @@ namespace ElleLia.VF.Items.Inventory.Logic
             var inventoryWeight = _inventory.TotalWeight;
             var maxWeight = _maxWeightStat.GetValue(true);
 
-            // Met only when the maximum is strictly greater, which is the complement of the
-            // overload check in OverloadObjectManager.
-            if (maxWeight > inventoryWeight)
+            // Met at equal weight too: the complement of the overload check (weight above the
+            // maximum) in OverloadObjectManager.
+            if (maxWeight >= inventoryWeight)
             {
                 _isMet = true;
                 OnMet?.Invoke();
