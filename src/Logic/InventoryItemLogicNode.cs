@@ -42,6 +42,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
 			{
 				inventoryManager.Remove(_itemReference);
 			}
+
+			PublishOnProcess();
 		}
 
 		protected override string SaveRegisterGuid()
