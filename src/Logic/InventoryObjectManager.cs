@@ -483,9 +483,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
             ItemStack[] l_stacks = !string.IsNullOrEmpty(p_guid) ? new ItemStack[] { _itemStacksLookup[p_itemID][p_guid] } :
                 _itemStacksLookup[p_itemID].Select(x => x.Value).OrderByDescending(x => x.Amount).ToArray();
 
-            // The sum here is of total amounts, locked ones included, so this guard alone does not
-            // ensure enough unlocked items exist.
-            int l_notLockedAmount = l_stacks.Sum(x => x.Amount);
+            // Only unlocked amounts count, so asking for more than is unlocked is refused.
+            int l_notLockedAmount = l_stacks.Sum(x => x.UnlockedAmount);
             if (p_amount > l_notLockedAmount)
             {
                 Debug.LogError($"Amount to remove is greater than the items amount in the inventory: " +

@@ -43,7 +43,8 @@ namespace ElleLia.Core.Architecture.Logic
 
         /// <summary>
         /// Builds the scene managers, installs every active object container, builds the UI, then
-        /// initializes and enables everything (project, scene, objects) and starts ticking.
+        /// initializes and enables everything (project, scene, objects) and starts ticking; the
+        /// scene's elements are disabled and disposed when its runner is destroyed (on unload).
         /// </summary>
         public void Start()
         {
@@ -89,7 +90,11 @@ namespace ElleLia.Core.Architecture.Logic
                 l_container.Enable();
             }
 
-            ContainerRunner.Create("Scene Container", Tick);
+            ContainerRunner.Create("Scene Container", Tick, () =>
+            {
+                _elements.ForEach<IDisableElement>(x => x.DisableElement());
+                _elements.ForEach<IDisposeElement>(x => x.DisposeElement());
+            });
         }
 
         public T InstantiatePrefabForManager<T>(GameObject p_prefab) where T : class
