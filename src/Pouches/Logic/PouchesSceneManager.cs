@@ -74,6 +74,7 @@ namespace ElleLia.VF.Items.Inventory.Pouches.Logic
 
             _transaction.Dispose();
             _transaction = null;
+            _transactionPouchInventory = null;
         }
 
         private void AddItemsToPouchInventory(ItemStack[] p_itemsStacks)
