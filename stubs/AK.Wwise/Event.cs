@@ -5,13 +5,19 @@ using UnityEngine;
 namespace AK.Wwise
 {
     /// <summary>
-    /// A sound event; posting it logs "Wwise: name on object".
+    /// A sound event; posting it logs "Wwise: name on object". An unassigned (unnamed) event posts nothing.
     /// </summary>
     [Serializable]
     public class Event
     {
         public string Name = "";
 
-        public void Post(GameObject p_gameObject) => Debug.Log($"Wwise: {Name} on {p_gameObject?.name}");
+        public void Post(GameObject p_gameObject)
+        {
+            if (!string.IsNullOrEmpty(Name))
+            {
+                Debug.Log($"Wwise: {Name} on {p_gameObject?.name}");
+            }
+        }
     }
 }

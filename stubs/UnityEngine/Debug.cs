@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object p_message) => Console.WriteLine(p_message);
-        public static void LogWarning(object p_message) => Console.WriteLine("[Warning] " + p_message);
         public static void LogError(object p_message) => Console.WriteLine("[Error] " + p_message);
     }
 }

@@ -23,18 +23,6 @@ namespace UnityEngine.Localization
             _tableEntryReference = p_entry;
         }
 
-        public string TableReference
-        {
-            get => _tableReference;
-            set => _tableReference = value;
-        }
-
-        public string TableEntryReference
-        {
-            get => _tableEntryReference;
-            set => _tableEntryReference = value;
-        }
-
         public string GetLocalizedString() => LocalizationSettings.GetString(_tableReference, _tableEntryReference);
 
         /// <summary>

@@ -74,11 +74,6 @@ namespace ElleLia.Core.Effects.Logic
             }
         }
 
-        public IReadOnlyList<IEffectData> GetEffects(IObjectContainer p_container)
-        {
-            return _effects.Where(x => x.Data.Container == p_container).Select(x => x.Data).ToList();
-        }
-
         /// <summary>
         /// Writes one runtime register per active effect: the definition ID in slot 0, the effect data in a child register.
         /// </summary>

@@ -1,5 +1,4 @@
 // Stand-in for the core framework's scene effects manager interface.
-using System.Collections.Generic;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Effects.Data;
@@ -21,7 +20,6 @@ namespace ElleLia.Core.Effects.Logic
 
         bool HasEffect(IObjectContainer p_container, EffectDefinitionSO p_definition);
         void RemoveEffect(IObjectContainer p_container, EffectDefinitionSO p_definition);
-        IReadOnlyList<IEffectData> GetEffects(IObjectContainer p_container);
         void Save(ISaveRegisterController p_register);
         void Load(ILoadRegisterController p_register);
     }

@@ -7,13 +7,11 @@ using ElleLia.Core.Time.Data;
 namespace ElleLia.Core.Time.Logic
 {
     /// <summary>
-    /// Raises custom ticks at a fixed interval and keeps the current time mode.
+    /// Raises custom ticks at a fixed interval and announces time mode changes.
     /// </summary>
     public interface ITimeProjectManager : ILogicManager<IProjectContainer>
     {
         TimeConfigSO Config { get; }
-
-        TimeMode CurrentTimeMode { get; }
 
         /// <summary>
         /// Raised every <see cref="TimeConfigSO.TimeBetweenTicks"/> seconds.

@@ -28,8 +28,6 @@ namespace ElleLia.Core.Time.Logic
 
         public TimeConfigSO Config { get; }
 
-        public TimeMode CurrentTimeMode { get; private set; } = TimeMode.Normal;
-
         public event Action OnCustomTick;
 
         public event Action<TimeMode> OnChangeTimeMode;
@@ -49,7 +47,6 @@ namespace ElleLia.Core.Time.Logic
 
         public void ChangeTimeMode(TimeMode p_mode)
         {
-            CurrentTimeMode = p_mode;
             OnChangeTimeMode?.Invoke(p_mode);
         }
     }
