@@ -12,7 +12,6 @@ namespace ElleLia.VF.Items.Data
         private readonly ItemStack _stack;
         private readonly PerishData _data;
         private readonly ITimeProjectManager _timeManager;
-        private bool _perished;
 
         /// <summary>
         /// Seconds until the stack perishes.
@@ -59,18 +58,12 @@ namespace ElleLia.VF.Items.Data
 
         private void CustomTickHandler()
         {
-            if (_perished)
-            {
-                return;
-            }
-
             TimeLeft -= _timeManager.Config.TimeBetweenTicks;
             if (TimeLeft > 0f)
             {
                 return;
             }
 
-            _perished = true;
             OnDestroy();
             OnStackPerish?.Invoke((_stack, _data.PerishedScheme));
         }

@@ -10,8 +10,8 @@ using ElleLia.Core.Save.Logic;
 namespace ElleLia.VF.Save.Logic
 {
     /// <summary>
-    /// Saves into one JSON file: the registers of every savable manager of each scene object that
-    /// has a GUID (keyed by object GUID, then register ID) and the scene's effects.
+    /// Saves into one JSON file: the registers of every savable manager of each scene object (keyed
+    /// by object GUID, then register ID) and the scene's effects.
     /// </summary>
     public class SaveProjectManager : LogicManager<IProjectContainer>, ISaveProjectManager
     {
@@ -36,11 +36,6 @@ namespace ElleLia.VF.Save.Logic
             JsonObject l_objects = new JsonObject();
             foreach (IObjectContainer l_object in Container.Scene.Objects)
             {
-                if (string.IsNullOrEmpty(l_object.Guid))
-                {
-                    continue;
-                }
-
                 JsonObject l_registers = new JsonObject();
                 foreach (ISavableObjectManager l_savable in l_object.GetElements<ISavableObjectManager>())
                 {
@@ -81,7 +76,7 @@ namespace ElleLia.VF.Save.Logic
 
             foreach (IObjectContainer l_object in Container.Scene.Objects.ToArray())
             {
-                if (string.IsNullOrEmpty(l_object.Guid) || !(l_objects?[l_object.Guid] is JsonObject l_registers))
+                if (!(l_objects?[l_object.Guid] is JsonObject l_registers))
                 {
                     continue;
                 }
