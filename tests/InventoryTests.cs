@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ElleLia.VF.Example;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Data;
@@ -89,6 +90,34 @@ namespace ElleLia.VF.Tests
             l_chest.GetStack(_scene.Sword).Item.Bounded = true;
             l_chest.RemoveAll();
             Assert.True(l_chest.HasItem(_scene.Sword));
+        }
+
+        [Fact]
+        public void LocksHoldOnlyUnlockedUnitsAndStayWhenTheRestIsRemoved()
+        {
+            _scene.Start();
+            var l_chest = ChestInventory;
+            ItemStack l_first = New(5), l_second = New(4);
+            l_chest.AddWithGuid(l_first);
+            var l_id = l_first.Item.ID;
+            Assert.True(l_chest.LockItem(l_id, 4));
+            Assert.False(l_chest.LockItem(l_id, 3));
+
+            l_chest.AddWithGuid(l_second);
+            Assert.True(l_chest.LockItem(l_id, 2));
+            Assert.Equal((5, 1), (l_first.LockedAmount, l_second.LockedAmount));
+            l_chest.UnlockItem(l_id, 1);
+            l_chest.UnlockItem(l_id, 5);
+            Assert.Equal((0, 0), (l_first.LockedAmount, l_second.LockedAmount));
+
+            List<string> l_events = new List<string>();
+            l_chest.OnRemoveItems += (i, n) => l_events.Add($"removed {n}");
+            l_chest.OnUpdateStack += (s, n) => l_events.Add($"updated {n}");
+            l_chest.LockItem(l_id, 4);
+            Assert.True(l_chest.Remove(l_id, "", 5));
+            Assert.Same(l_first, Assert.Single(l_chest.GetStacks(l_id)));
+            Assert.Equal((4, 4), (l_first.Amount, l_first.LockedAmount));
+            Assert.Equal(new[] { "removed 4", "removed 1", "updated -1" }, l_events);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using ElleLia.Core.Architecture.Data;
 using ElleLia.VF.Items.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using Xunit;
@@ -54,6 +55,34 @@ namespace ElleLia.VF.Tests
 
             Assert.Equal(new[] { "-Apple True", "-Potion True", "+Apple True", "+Potion True", "loaded False" }, l_log);
             Assert.True(ChestInventory.IsEmpty);
+        }
+
+        [Fact]
+        public void LoadingWithALockHeldCompletesAndClearsTheLock()
+        {
+            _scene.Start();
+            string l_saved = Dump(PlayerInventory);
+            UlongID l_apple = PlayerInventory.GetStack(_scene.Apple).Item.ID;
+            PlayerInventory.LockItem(l_apple, 1);
+
+            SaveChangeLoad(() => { });
+
+            Assert.Equal(l_saved, Dump(PlayerInventory));
+            Assert.Equal(0, PlayerInventory.GetLockedAmount(l_apple));
+        }
+
+        [Fact]
+        public void LoadedStacksSpoilAndMakeRoomForWhatTheyTurnInto()
+        {
+            _scene.Start();
+            ChestInventory.Add(_scene.Apple, p_amount: 300);
+
+            SaveChangeLoad(() => { });
+            _scene.RunFrames(1, 1200f);
+
+            Assert.False(PlayerInventory.HasItem(_scene.Apple) || ChestInventory.HasItem(_scene.Apple));
+            Assert.Equal(2, PlayerInventory.GetItemAmount(_scene.RottenApple));
+            Assert.Equal(303, ChestInventory.GetItemAmount(_scene.RottenApple));
         }
 
         [Fact]

@@ -509,7 +509,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
                 // Only the unlocked part of a stack is ever taken. A stack whose unlocked amount
                 // exceeds what is still needed is reduced in place and the loop ends; otherwise
-                // the whole unlocked part is counted against the request and the stack is dropped.
+                // the whole unlocked part is counted against the request, and the stack is dropped
+                // unless it holds locked units, which stay.
                 if (l_stack.UnlockedAmount > l_removingAmount)
                 {
                     _itemStacksLookup[l_stack.Item.ID][l_stack.Item.GUID.ToString()].Amount -= l_removingAmount;
@@ -523,6 +524,18 @@ namespace ElleLia.VF.Items.Inventory.Logic
                 if (l_stack.UnlockedAmount != 0)
                 {
                     l_removingAmount -= l_stack.UnlockedAmount;
+                    if (l_stack.LockedAmount > 0)
+                    {
+                        int l_takenAmount = l_stack.UnlockedAmount;
+                        l_stack.Amount = l_stack.LockedAmount;
+                        OnRemoveItems?.Invoke(l_stack.Item, l_takenAmount);
+                        OnUpdateStack?.Invoke(l_stack, -l_takenAmount);
+                        if (l_removingAmount <= 0)
+                        {
+                            break;
+                        }
+                        continue;
+                    }
                     l_stack.OnDestroy();
                     UnbindItemAddonEvents(l_stack);
                     OnRemoveItems?.Invoke(l_stack.Item, l_stack.UnlockedAmount);
@@ -856,8 +869,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
         #region LOCK
         /// <summary>
-        /// Locks are spread over the stacks in dictionary order, up to each stack's full amount.
-        /// The total check counts all units, including those already locked.
+        /// Locks are spread over the stacks in dictionary order, up to each stack's unlocked
+        /// amount. The total check counts only units that are not locked yet.
         /// </summary>
         public bool LockItem(UlongID p_id, int p_amount)
         {
@@ -867,7 +880,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
                 return false;
             }
 
-            if (l_stacks.Select(x => x.Amount).Sum() < p_amount)
+            if (l_stacks.Select(x => x.UnlockedAmount).Sum() < p_amount)
             {
                 return false;
             }
@@ -875,9 +888,9 @@ namespace ElleLia.VF.Items.Inventory.Logic
             int l_remainingCount = p_amount;
             for (int i = 0; i < l_stacks.Length; i++)
             {
-                // Each stack takes the smaller of what remains and its amount. Locking 7 over
-                // stacks of 5 and 4 locks 5, then 2.
-                int l_lockedStack = l_remainingCount > l_stacks[i].Amount ? l_stacks[i].Amount : l_remainingCount;
+                // Each stack takes the smaller of what remains and its unlocked amount. Locking 7
+                // over unlocked stacks of 5 and 4 locks 5, then 2.
+                int l_lockedStack = l_remainingCount > l_stacks[i].UnlockedAmount ? l_stacks[i].UnlockedAmount : l_remainingCount;
                 l_stacks[i].LockedAmount += l_lockedStack;
                 l_remainingCount -= l_lockedStack;
                 if(l_remainingCount <= 0)
@@ -890,7 +903,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         }
 
         /// <summary>
-        /// This mirrors LockItem, bounded per stack by Amount rather than by LockedAmount.
+        /// This mirrors LockItem, bounded per stack by LockedAmount.
         /// </summary>
         public bool UnlockItem(UlongID p_id, int p_amount)
         {
@@ -903,7 +916,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             int l_remainingCount = p_amount;
             for (int i = 0; i < l_stacks.Length; i++)
             {
-                int l_unlockStack = l_remainingCount > l_stacks[i].Amount ? l_stacks[i].Amount : l_remainingCount;
+                int l_unlockStack = l_remainingCount > l_stacks[i].LockedAmount ? l_stacks[i].LockedAmount : l_remainingCount;
                 l_stacks[i].LockedAmount -= l_unlockStack;
                 l_remainingCount -= l_unlockStack;
                 if (l_remainingCount <= 0)
@@ -951,16 +964,16 @@ namespace ElleLia.VF.Items.Inventory.Logic
         }
 
         /// <summary>
-        /// The replacement item is added before the spoiled stack is removed, with the spoiled
-        /// stack's full amount. If the add is refused by category or weight, the spoiled stack is
-        /// still removed.
+        /// The spoiled stack is removed before the replacement item is added with its full
+        /// amount, so its weight no longer counts. If the add is refused by category or weight,
+        /// the spoiled stack is still gone.
         /// </summary>
         private void StackPerishedHandler((ItemStack, ItemSchemeSO) p_data)
         {
             Debug.Log($"Stack of item \"{p_data.Item1.Item.Name}\" in amount of {p_data.Item1.Amount}" +
                 $" in inventory \"{Container.GameObject.name}\" perished and turned into \"{p_data.Item2.Data.Name}\"");
-            Add(p_data.Item2, p_amount: p_data.Item1.Amount);
             Remove(p_data.Item1);
+            Add(p_data.Item2, p_amount: p_data.Item1.Amount);
         }
 
         #endregion
@@ -987,7 +1000,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
         /// <summary>
         /// Load first empties the inventory through Remove so listeners receive removal events.
-        /// Bounded is cleared first because Remove refuses bounded stacks.
+        /// Bounded and locks are cleared first because Remove refuses bounded stacks and keeps
+        /// locked units; the save keeps no locks.
         /// </summary>
         public void Load(ILoadRegisterController p_register)
         {
@@ -1001,14 +1015,15 @@ namespace ElleLia.VF.Items.Inventory.Logic
                 foreach (var l_stack in l_stacks.Values.ToArray())
                 {
                     l_stack.Item.Bounded = false;
+                    l_stack.LockedAmount = 0;
                     Remove(l_stack);
                 }
             }
 
-            // Clear drops anything Remove refused, such as locked stacks, without removal events.
+            // Clear drops anything Remove refused, without removal events.
             _itemStacksLookup.Clear();
-            // Loaded stacks skip category and weight checks and perish binding, so a load can
-            // exceed the weight limit.
+            // Loaded stacks skip category and weight checks, so a load can exceed the weight
+            // limit; their perish addon is bound as for added stacks.
             p_register.SubscribeRuntimeRegisterLoadCallback(x =>
                 ItemStack.CreateAndLoad(x, Container.Scene, _database, stack =>
                 {
@@ -1022,6 +1037,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
                     if (!_itemStacksLookup[stack.Item.ID].ContainsKey(stack.Item.GUID.ToString()))
                     {
                         _itemStacksLookup[stack.Item.ID].Add(stack.Item.GUID.ToString(), stack);
+                        BindItemAddonEvents(stack);
                         OnAddStack?.Invoke(stack);
                     }
 
