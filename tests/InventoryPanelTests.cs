@@ -1,5 +1,4 @@
 using System.Linq;
-using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Statistics.Logic;
 using ElleLia.VF.Example;
 using ElleLia.VF.Items.Data;
@@ -49,7 +48,7 @@ namespace ElleLia.VF.Tests
             ChestInventory.Add(_scene.Coin, p_amount: 7);
             IInventoryObjectManager l_pouch = _scene.Scene.GetElement<IPouchesSceneManager>().CreatePouch(_scene.Coin.CreateEntityInstance(_scene.Scene, 0), 7);
 
-            Assert.Equal("0.07 / 12.67", WeightOf(ChestInventory, new Statistic(new UintID(1u), 12.678f)));
+            Assert.Equal("0.07 / 12.67", WeightOf(ChestInventory, new Statistic(12.678f)));
             Assert.Equal("0.07 / 100", WeightOf(ChestInventory, null));
             Assert.Equal("0.07", WeightOf(l_pouch, null));
         }

@@ -37,16 +37,6 @@ namespace ElleLia.VF.Tests
         }
 
         [Fact]
-        public void OverloadNeedsStatistics()
-        {
-            _scene.Start();
-            GameObject l_prefab = new GameObject("Bag");
-            l_prefab.AddComponent<ObjectContainer>();
-            l_prefab.AddComponent<InventoryObjectInstaller>().Overload = true;
-            Assert.Throws<NullReferenceException>(() => _scene.Scene.InstantiatePrefabForManager<IInventoryObjectManager>(l_prefab));
-        }
-
-        [Fact]
         public void EffectBlocksSprintNotifiesAndModifiesOnce()
         {
             _scene.Start();

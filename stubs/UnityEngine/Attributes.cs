@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         public string menuName { get; set; }
         public string fileName { get; set; }
-        public int order { get; set; }
     }
 
     /// <summary>
@@ -47,17 +46,6 @@ namespace UnityEngine
         public readonly string tooltip;
 
         public TooltipAttribute(string p_tooltip) => tooltip = p_tooltip;
-    }
-
-    /// <summary>
-    /// Inspector header.
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string p_header) => header = p_header;
     }
 
     /// <summary>

@@ -20,7 +20,6 @@ namespace UnityEngine
         {
             Frame++;
             Time.deltaTime = p_deltaTime;
-            Time.time += p_deltaTime;
             foreach (GameObject l_gameObject in GameObject.All.ToArray())
             {
                 foreach (Component l_component in l_gameObject.Components.ToArray())

@@ -77,27 +77,6 @@ namespace UnityEngine
             return l_result.ToArray();
         }
 
-        /// <summary>
-        /// First T on this object or its descendants (depth first, inactive ones included).
-        /// </summary>
-        public T GetComponentInChildren<T>()
-        {
-            T l_own = GetComponent<T>();
-            if (l_own != null)
-            {
-                return l_own;
-            }
-            foreach (Transform l_child in _transform.Children)
-            {
-                T l_found = l_child.gameObject.GetComponentInChildren<T>();
-                if (l_found != null)
-                {
-                    return l_found;
-                }
-            }
-            return default;
-        }
-
         internal void Attach(Component p_component)
         {
             p_component.gameObject = this;

@@ -14,12 +14,9 @@ namespace UnityEngine
         public static int RoundToInt(float p_value) => (int)Math.Round(p_value, MidpointRounding.ToEven);
 
         public static int FloorToInt(float p_value) => (int)Math.Floor(p_value);
-        public static float Min(float p_a, float p_b) => p_a < p_b ? p_a : p_b;
         public static int Min(int p_a, int p_b) => p_a < p_b ? p_a : p_b;
         public static float Max(float p_a, float p_b) => p_a > p_b ? p_a : p_b;
-        public static int Max(int p_a, int p_b) => p_a > p_b ? p_a : p_b;
         public static float Clamp(float p_value, float p_min, float p_max) => p_value < p_min ? p_min : p_value > p_max ? p_max : p_value;
-        public static int Clamp(int p_value, int p_min, int p_max) => p_value < p_min ? p_min : p_value > p_max ? p_max : p_value;
         public static float Clamp01(float p_value) => Clamp(p_value, 0f, 1f);
 
         /// <summary>

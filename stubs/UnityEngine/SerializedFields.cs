@@ -29,8 +29,6 @@ namespace UnityEngine
         /// GameObject/Component fields of a component get a new child object named after the field
         /// (not for a component type already being filled, which would never end).
         /// </summary>
-        public static void Fill(object p_target) => Fill(p_target, (p_target as Component)?.gameObject);
-
         internal static void Fill(object p_target, GameObject p_owner)
         {
             if (_depth >= MAX_DEPTH)

@@ -10,10 +10,5 @@ namespace UnityEngine
         /// Seconds of the current frame.
         /// </summary>
         public static float deltaTime { get; internal set; }
-
-        /// <summary>
-        /// Seconds since the first frame.
-        /// </summary>
-        public static float time { get; internal set; }
     }
 }

@@ -31,18 +31,11 @@ namespace UnityEngine
                 float l_y = localEulerAngles.y * MathF.PI / 180f;
                 return new Vector3(MathF.Sin(l_y) * MathF.Cos(l_x), -MathF.Sin(l_x), MathF.Cos(l_y) * MathF.Cos(l_x));
             }
-            set
-            {
-                float l_length = MathF.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z);
-                localEulerAngles = new Vector3(-MathF.Asin(value.y / l_length) * 180f / MathF.PI,
-                    MathF.Atan2(value.x, value.z) * 180f / MathF.PI, 0f);
-            }
         }
 
         public Transform parent
         {
             get => _parent;
-            set => SetParent(value);
         }
 
         public void SetParent(Transform p_parent)

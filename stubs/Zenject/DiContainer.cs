@@ -19,8 +19,6 @@ namespace Zenject
             return new ConcreteIdBinder<TContract>(l_binding);
         }
 
-        public T Resolve<T>() => (T)Resolve(typeof(T));
-
         /// <summary>
         /// The instance bound to the contract, built on first use.
         /// </summary>

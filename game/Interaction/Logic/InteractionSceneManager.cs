@@ -14,8 +14,6 @@ namespace ElleLia.VF.Interaction.Logic
             { "Interact", "E" },
             { "LootingTake", "F" },
             { "LootingTakeAll", "R" },
-            { "Jump", "Space" },
-            { "Sprint", "Shift" },
         };
 
         public InteractionSceneManager(ISceneContainer p_container) : base(p_container) { }

@@ -11,8 +11,6 @@ namespace ElleLia.Core.Architecture
         [SerializeField]
         protected T[] _elements;
 
-        public T[] Elements => _elements;
-
         /// <summary>
         /// Returns the element with the given ID, or null (logging an error when required).
         /// </summary>

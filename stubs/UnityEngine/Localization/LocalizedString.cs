@@ -24,10 +24,5 @@ namespace UnityEngine.Localization
         }
 
         public string GetLocalizedString() => LocalizationSettings.GetString(_tableReference, _tableEntryReference);
-
-        /// <summary>
-        /// The entry with {0}, {1}... replaced by the arguments.
-        /// </summary>
-        public string GetLocalizedString(params object[] p_args) => string.Format(GetLocalizedString(), p_args);
     }
 }

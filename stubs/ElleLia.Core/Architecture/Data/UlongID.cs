@@ -29,11 +29,6 @@ namespace ElleLia.Core.Architecture.Data
             Value = p_value;
         }
 
-        public UlongID(uint p_uint1, uint p_uint2)
-        {
-            Value = ((ulong)p_uint2 << 32) | p_uint1;
-        }
-
         /// <summary>
         /// The value as 16 hexadecimal digits.
         /// </summary>

@@ -15,7 +15,7 @@ namespace ElleLia.Core.Save.Logic
         /// <summary>
         /// Options used for every value: public fields are included.
         /// </summary>
-        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true };
+        private static readonly JsonSerializerOptions _jsonOptions = new JsonSerializerOptions { IncludeFields = true };
 
         private readonly string _definitionGuid;
         private readonly Dictionary<int, JsonNode> _values = new Dictionary<int, JsonNode>();
@@ -32,7 +32,7 @@ namespace ElleLia.Core.Save.Logic
 
         public void SetValue<T>(int p_index, T p_value)
         {
-            _values[p_index] = JsonSerializer.SerializeToNode(p_value, JsonOptions);
+            _values[p_index] = JsonSerializer.SerializeToNode(p_value, _jsonOptions);
         }
 
         public T GetValue<T>(int p_index)
@@ -42,7 +42,7 @@ namespace ElleLia.Core.Save.Logic
                 return default;
             }
 
-            return l_node.Deserialize<T>(JsonOptions);
+            return l_node.Deserialize<T>(_jsonOptions);
         }
 
         public Guid CreateRuntimeRegister(string p_definitionGuid)

@@ -1,6 +1,5 @@
 // Stand-in for the core framework's exhaustible statistic: a value kept between 0 and a maximum.
 using System;
-using ElleLia.Core.Architecture.Data;
 
 namespace ElleLia.Core.Statistics.Logic
 {
@@ -9,23 +8,18 @@ namespace ElleLia.Core.Statistics.Logic
     /// </summary>
     public class ExhaustibleStatistic : IExhaustibleStatistic
     {
-        public ExhaustibleStatistic(UintID p_id, float p_maxValue, float p_value)
+        public ExhaustibleStatistic(float p_maxValue, float p_value)
         {
-            ID = p_id;
             MaxValue = p_maxValue;
             Value = Math.Clamp(p_value, 0f, p_maxValue);
         }
 
-        public UintID ID { get; }
         public float Value { get; private set; }
         public float MaxValue { get; }
-
-        public event Action ValueUpdate;
 
         public void AddValue(float p_value)
         {
             Value = Math.Clamp(Value + p_value, 0f, MaxValue);
-            ValueUpdate?.Invoke();
         }
     }
 }

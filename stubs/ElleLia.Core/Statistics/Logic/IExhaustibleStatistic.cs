@@ -1,7 +1,4 @@
 // Stand-in for the core framework's exhaustible statistic interface.
-using System;
-using ElleLia.Core.Architecture.Data;
-
 namespace ElleLia.Core.Statistics.Logic
 {
     /// <summary>
@@ -9,15 +6,11 @@ namespace ElleLia.Core.Statistics.Logic
     /// </summary>
     public interface IExhaustibleStatistic
     {
-        UintID ID { get; }
         float Value { get; }
-        float MaxValue { get; }
 
         /// <summary>
-        /// Adds to the value, clamped to 0..MaxValue.
+        /// Adds to the value, clamped to 0..the maximum.
         /// </summary>
         void AddValue(float p_value);
-
-        event Action ValueUpdate;
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the core framework's statistic interface.
 using System;
-using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Statistics.Data;
 
 namespace ElleLia.Core.Statistics.Logic
@@ -10,8 +9,6 @@ namespace ElleLia.Core.Statistics.Logic
     /// </summary>
     public interface IStatistic
     {
-        UintID ID { get; }
-
         /// <summary>
         /// The base value, plus the modifiers when <paramref name="p_withModifiers"/>; not below 0 when <paramref name="p_clamped"/>.
         /// </summary>

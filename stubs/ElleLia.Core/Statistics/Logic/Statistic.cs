@@ -1,7 +1,6 @@
 // Stand-in for the core framework's statistic: a base value and additive modifiers.
 using System;
 using System.Collections.Generic;
-using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Statistics.Data;
 
 namespace ElleLia.Core.Statistics.Logic
@@ -14,13 +13,10 @@ namespace ElleLia.Core.Statistics.Logic
         private readonly List<StatisticModifier> _modifiers = new List<StatisticModifier>();
         private float _baseValue;
 
-        public Statistic(UintID p_id, float p_baseValue)
+        public Statistic(float p_baseValue)
         {
-            ID = p_id;
             _baseValue = p_baseValue;
         }
-
-        public UintID ID { get; }
 
         public event Action ValueUpdate;
 

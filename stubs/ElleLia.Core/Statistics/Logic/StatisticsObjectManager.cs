@@ -19,12 +19,12 @@ namespace ElleLia.Core.Statistics.Logic
         {
             foreach (StatisticData l_data in p_statistics)
             {
-                _statistics[new UintID(l_data.ID)] = new Statistic(new UintID(l_data.ID), l_data.BaseValue);
+                _statistics[new UintID(l_data.ID)] = new Statistic(l_data.BaseValue);
             }
 
             foreach (ExhaustibleStatisticData l_data in p_exhaustibleStatistics)
             {
-                _exhaustibleStatistics[new UintID(l_data.ID)] = new ExhaustibleStatistic(new UintID(l_data.ID), l_data.MaxValue, l_data.Value);
+                _exhaustibleStatistics[new UintID(l_data.ID)] = new ExhaustibleStatistic(l_data.MaxValue, l_data.Value);
             }
         }
 

@@ -19,11 +19,6 @@ namespace ElleLia.Core.UI.Logic
             SubPanels = p_baseData.SubPanels ?? new Dictionary<string, PanelController>();
         }
 
-        /// <summary>
-        /// Whether the cursor was last made available by a panel.
-        /// </summary>
-        public static bool CursorVisible { get; private set; }
-
         public string PanelName { get; }
 
         public ISceneContainer SceneContainer { get; }
@@ -79,9 +74,9 @@ namespace ElleLia.Core.UI.Logic
 
         public virtual void DeactivationLogic() { }
 
-        protected void SetCursorAvailability(bool p_available)
-        {
-            CursorVisible = p_available;
-        }
+        /// <summary>
+        /// There is no cursor here: does nothing.
+        /// </summary>
+        protected void SetCursorAvailability(bool p_available) { }
     }
 }
