@@ -252,7 +252,7 @@ namespace ElleLia.VF.Example
             SerializedFields.Set(l_statistics, "_exhaustibleStatistics", new[] { new ExhaustibleStatisticData { ID = HEALTH_STAT_ID, MaxValue = 100f, Value = 40f } });
         }
 
-        private static LootData Loot(ItemSchemeSO p_scheme, params (float, int, int)[] p_chances)
+        public static LootData Loot(ItemSchemeSO p_scheme, params (float, int, int)[] p_chances)
         {
             LootData l_loot = new LootData();
             SerializedFields.Set(l_loot, "_item", new InspectorItem { ItemReference = Reference(p_scheme, 1) });

@@ -6,6 +6,7 @@ using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Items.Inventory.Pouches.Logic;
 using ElleLia.VF.Items.Inventory.Presentation;
 using TMPro;
+using UnityEngine;
 using Xunit;
 
 namespace ElleLia.VF.Tests
@@ -30,6 +31,18 @@ namespace ElleLia.VF.Tests
             PlayerInventory.Remove(_scene.Potion);
             Assert.Equal(2, Panel.OrderedSlots.Count);
             Assert.Equal("4.4 / 50", Text(3, "Weight"));
+        }
+
+        [Fact]
+        public void WeightTextsCutWithoutFloatError()
+        {
+            _scene.Start();
+            Panel.ShowHidePanel(true);
+            PlayerInventory.Add(_scene.Coin, p_amount: 5);
+            PlayerInventory.Add(_scene.Sword);
+            InventorySlot l_coins = (InventorySlot)Panel.OrderedSlots.First(x => x.ItemStack.Item.Scheme == _scene.Coin);
+            Assert.Equal("0.05", SerializedFields.Get<TextMeshProUGUI>(l_coins, "_weight").text);
+            Assert.Equal("4.95 / 50", Text(3, "Weight"));
         }
 
         private string WeightOf(IInventoryObjectManager p_inventory, IStatistic p_max)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.UI.Data;
+using ElleLia.VF.Example;
 using ElleLia.VF.Interaction.Logic;
 using ElleLia.VF.Interaction.Presentation;
 using ElleLia.VF.Items.Inventory.Data;
@@ -107,6 +108,14 @@ namespace ElleLia.VF.Tests
             Assert.Equal(new[] { 5f, 12f, 0f, 5f }, new[] { l_loot[0].GetMinLootAmount(), l_loot[0].GetMaxLootAmount(), l_loot[1].GetMinLootAmount(), l_loot[1].GetMaxLootAmount() });
             Assert.Equal("80% chance for 1-3x items", l_loot[1].Probabilities[0].ProbabilityText);
             Assert.Equal("100% chance for 1x item", l_loot[2].Probabilities[0].ProbabilityText);
+        }
+
+        [Fact]
+        public void LootBonusScalesEachRoll()
+        {
+            _scene.Start();
+            new[] { ExampleScene.Loot(_scene.Coin, (1f, 3, 3), (1f, 2, 2)) }.SetLoot(PlayerInventory, p_additionalAmountPercentage: 0.5f);
+            Assert.Equal(7, PlayerInventory.GetItemAmount(_scene.Coin));
         }
     }
 }

@@ -87,6 +87,16 @@ namespace ElleLia.VF.Tests
         }
 
         [Fact]
+        public void AmountBoxConfirmedAsOpenedMovesTheWholeStack()
+        {
+            Open();
+            Slot(_scene.Apple, "LootingPlayerInventory").OnPointerClick(new PointerEventData());
+            Ref<Button>(Looting, 3, "Confirm").onClick.Invoke();
+            Assert.False(PlayerInventory.HasItem(_scene.Apple));
+            Assert.Equal(5, ChestInventory.GetItemAmount(_scene.Apple));
+        }
+
+        [Fact]
         public void DropMovesTheStackWithinTheSpace()
         {
             Open();

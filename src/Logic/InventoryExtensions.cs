@@ -43,10 +43,8 @@ namespace ElleLia.VF.Items.Inventory.Logic
                     // single Add.
                     dropButWasntEqual.TryGetValue(loot.Item, out var amount);
 
-                    amount += MathUtils.GetWithinRange(p_loot[i].Probabilities[j].AmountRange);
-                    // The bonus multiplies the running total, so earlier rolls are scaled again:
-                    // 3, then +2 at 50%, gives (int)(4.5)=4, then (int)(6*1.5)=9.
-                    amount = (int)(amount * (1 + p_additionalAmountPercentage));
+                    // The bonus scales each roll's amount: 3, then 2 at 50%, gives (int)4.5 + 3 = 7.
+                    amount += (int)(MathUtils.GetWithinRange(p_loot[i].Probabilities[j].AmountRange) * (1 + p_additionalAmountPercentage));
                     
                     dropButWasntEqual[p_loot[i].Item] = amount;
                 }

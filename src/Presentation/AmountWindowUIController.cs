@@ -41,7 +41,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             _valueText.text = InventorySlotInfo.Slot.ItemStack.Item.GetValue().ToString();
             // Shows the weight cut, not rounded, to two decimals. For example, 2.349 shows as
             // 2.34.
-            _weightText.text = $"{Mathf.FloorToInt(InventorySlotInfo.Slot.ItemStack.Item.Weight * 100) / 100f} (lbs)";
+            _weightText.text = $"{Mathf.FloorToInt((float)((decimal)InventorySlotInfo.Slot.ItemStack.Item.Weight * 100)) / 100f} (lbs)";
             _itemIcon.sprite = InventorySlotInfo.Slot.ItemStack.Item.Icon;
 
             _minAmount.text = "0";

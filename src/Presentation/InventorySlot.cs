@@ -106,7 +106,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
 
             _amount.text = _currentItemStack.Amount.ToString();
             // Weight is cut down to two decimals, e.g. 0.337 * 3 = 1.011 shows as 1.01.
-            _weight.text = $"{ Mathf.FloorToInt(_currentItemStack.Item.Weight * _currentItemStack.Amount * 100) / 100f }";
+            _weight.text = $"{ Mathf.FloorToInt((float)((decimal)_currentItemStack.Item.Weight * _currentItemStack.Amount * 100)) / 100f }";
             _value.text = $"{_currentItemStack.Item.GetValue() * _currentItemStack.Amount}";
         }
 

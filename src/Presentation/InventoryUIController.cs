@@ -221,7 +221,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
         protected override string GetWeightText()
         {
             // Cut to two decimals, so 12.678 shows as 12.67.
-            float weight            = Mathf.FloorToInt(CurrentInventoryManager.TotalWeight * 100) / 100f;
+            float weight            = Mathf.FloorToInt((float)((decimal)CurrentInventoryManager.TotalWeight * 100)) / 100f;
 
             float? maxWeight     = null;
 
@@ -229,11 +229,11 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             // only the current weight is shown.
             if (_overrideMaxWeightStatistic != null)
             {
-                maxWeight        = Mathf.FloorToInt(_overrideMaxWeightStatistic.GetValue(true, true) * 100) / 100f;
+                maxWeight        = Mathf.FloorToInt((float)((decimal)_overrideMaxWeightStatistic.GetValue(true, true) * 100)) / 100f;
             }
             else if (_currentInventoryManager.HasMaxWeight)
             {
-                maxWeight        = Mathf.FloorToInt(_currentInventoryManager.GetMaxWeight() * 100) / 100f;
+                maxWeight        = Mathf.FloorToInt((float)((decimal)_currentInventoryManager.GetMaxWeight() * 100)) / 100f;
             }
 
             if (maxWeight == null)

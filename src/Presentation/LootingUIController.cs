@@ -370,8 +370,8 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             _amountBox.OnCancel += OnCancelButtonAction;
             
             // Without a weight limit the whole stack is allowed. With a limit, the picker's
-            // maximum is the free space.
-            int spaceFor = target.GetSpaceFor(p_itemStack.Item);
+            // maximum is the smaller of the free space and the stack.
+            int spaceFor = Math.Min(target.GetSpaceFor(p_itemStack.Item), p_itemStack.Amount);
 
             if (target.HasMaxWeight == false)
                 spaceFor = p_itemStack.Amount;

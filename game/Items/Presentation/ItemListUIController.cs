@@ -262,7 +262,7 @@ namespace ElleLia.VF.Items.Presentation
             }
 
             _itemNameText.text = l_stack.Item.Name;
-            _itemWeightText.text = $"{Mathf.FloorToInt(l_stack.Item.Weight * 100) / 100f}";
+            _itemWeightText.text = $"{Mathf.FloorToInt((float)((decimal)l_stack.Item.Weight * 100)) / 100f}";
             _itemValueText.text = l_stack.Item.GetValue().ToString();
         }
 
