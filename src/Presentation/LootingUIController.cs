@@ -369,12 +369,9 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             _amountBox.OnConfirm += OnConfirmButtonAction;
             _amountBox.OnCancel += OnCancelButtonAction;
             
-            // Without a weight limit the whole stack is allowed. With a limit, the picker's
-            // maximum is the smaller of the free space and the stack.
+            // The picker's maximum is the smaller of the free space and the stack; without a
+            // weight limit the space is unbounded, so the whole stack is allowed.
             int spaceFor = Math.Min(target.GetSpaceFor(p_itemStack.Item), p_itemStack.Amount);
-
-            if (target.HasMaxWeight == false)
-                spaceFor = p_itemStack.Amount;
 
             // With no space, the handlers are still added but the box never opens.
             // _clickedSlotInfo stays set until AmountBoxCloseHandler runs.
