@@ -7,6 +7,7 @@ using ElleLia.VF.Items.Inventory.Pouches.Logic;
 using ElleLia.VF.Items.Inventory.Presentation;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace ElleLia.VF.Tests
@@ -72,8 +73,10 @@ namespace ElleLia.VF.Tests
             _scene.Start();
             ItemSlot[] l_old = Panel.OrderedSlots.ToArray();
             ChestInventory.Add(_scene.Coin, p_amount: 3);
+            l_old[0].OnPointerClick(new PointerEventData());
 
             Panel.SetupController(ChestInventory, null, null);
+            Assert.Null(Panel.SelectedSlot);
             PlayerInventory.Add(_scene.Sword, p_amount: 1);
             PlayerInventory.Remove(_scene.Potion);
             ChestInventory.Add(_scene.Coin, p_amount: 1);

@@ -108,6 +108,7 @@ namespace ElleLia.VF.Tests
             Assert.Equal((5, 1), (l_first.LockedAmount, l_second.LockedAmount));
             l_chest.UnlockItem(l_id, 1);
             l_chest.UnlockItem(l_id, 5);
+            Assert.False(l_chest.UnlockItem(l_id, 1));
             Assert.Equal((0, 0), (l_first.LockedAmount, l_second.LockedAmount));
 
             List<string> l_events = new List<string>();

@@ -86,11 +86,15 @@ namespace ElleLia.VF.Tests
             PlayerInventory.Add(_scene.Sword);
             Assert.False(Usage.UseItemFromInventory(PlayerInventory.GetStack(_scene.Sword)));
             Assert.True(PlayerInventory.HasItem(_scene.Sword));
+            UsableData l_data = _scene.Potion.UsableData;
+            l_data.RestoredStatistics = new[] { new ElleLia.Core.Statistics.Data.ExStatModifiersReference { ExStatID = new UintID(1u) } };
+            Assert.False(Usage.UseItemFromInventory(PlayerInventory.GetStack(_scene.Potion)));
+            Assert.False(PlayerInventory.HasItem(_scene.Bottle));
+            l_data.RestoredStatistics = null;
             Assert.True(Usage.UseItemFromInventory(PlayerInventory.GetStack(_scene.Potion)));
             Assert.False(PlayerInventory.HasItem(_scene.Potion));
             Assert.True(PlayerInventory.HasItem(_scene.Bottle));
 
-            UsableData l_data = _scene.Potion.UsableData;
             l_data.UsageType = UsageType.Durability;
             l_data.DurabilityTakenPerUse = 0.6f;
             PlayerInventory.Add(_scene.Potion);

@@ -26,10 +26,15 @@ namespace ElleLia.VF.Tests
         private void Open(GameObject p_who = null)
         {
             _scene.Start();
-            IInteractionObjectManager l_hand = _scene.Get<IInteractionObjectManager>(p_who ?? _scene.Player);
+            Loot(p_who ?? _scene.Player);
+            _scene.RunFrames(30);
+        }
+
+        private void Loot(GameObject p_who)
+        {
+            IInteractionObjectManager l_hand = _scene.Get<IInteractionObjectManager>(p_who);
             l_hand.Select(_scene.Get<ILootableObjectManager>(_scene.Chest));
             l_hand.Interact();
-            _scene.RunFrames(30);
         }
 
         private static T Ref<T>(PanelController p_panel, int p_element, string p_name) where T : Component =>
@@ -57,6 +62,14 @@ namespace ElleLia.VF.Tests
             Assert.True(l_hud.IsActive);
             Assert.True(l_movement.TryRotateCamera());
             Assert.Null(_scene.Get<LootableObjectManager>(_scene.Chest).Looting);
+
+            int l_emptied = 0;
+            _scene.Get<LootableObjectManager>(_scene.Chest).OnLootableEmptied += () => l_emptied++;
+            ChestInventory.Add(_scene.Coin);
+            _scene.RunFrames(30);
+            Loot(_scene.Player);
+            ChestInventory.RemoveAll();
+            Assert.Equal(1, l_emptied);
         }
 
         [Fact]
@@ -90,10 +103,16 @@ namespace ElleLia.VF.Tests
         public void AmountBoxConfirmedAsOpenedMovesTheWholeStack()
         {
             Open();
+            Slot(_scene.Coin).OnPointerClick(new PointerEventData());
+            Looting.CloseLootingPanel();
+            _scene.RunFrames(30);
+            Loot(_scene.Player);
+            _scene.RunFrames(30);
             Slot(_scene.Apple, "LootingPlayerInventory").OnPointerClick(new PointerEventData());
             Ref<Button>(Looting, 3, "Confirm").onClick.Invoke();
             Assert.False(PlayerInventory.HasItem(_scene.Apple));
             Assert.Equal(5, ChestInventory.GetItemAmount(_scene.Apple));
+            Assert.Equal(11, ChestInventory.GetItemAmount(_scene.Coin));
         }
 
         [Fact]

@@ -34,6 +34,8 @@ namespace ElleLia.VF.Tests
             Assert.False(Move.TryJump());
             PlayerInventory.Remove(_scene.Sword);
             Assert.True(Move.TryJump());
+            Stat(196614u).SetBaseValue(0f);
+            Assert.False(Move.TryJump());
         }
 
         [Fact]
@@ -77,6 +79,9 @@ namespace ElleLia.VF.Tests
             l_condition.Deactivate(l_player);
             l_max.SetBaseValue(l_weight);
             Assert.Equal(1, l_met);
+            l_condition.Activate(l_player);
+            l_max.SetBaseValue(l_weight + 1f);
+            Assert.Equal(2, l_met);
 
             OverloadEffectCondition l_bare = new OverloadEffectCondition();
             l_bare.Activate(new GameObject().AddComponent<ObjectContainer>());

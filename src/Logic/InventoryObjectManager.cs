@@ -925,7 +925,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
                 }
             }
 
-            return true;
+            return l_remainingCount <= 0;
         }
 
         public int GetLockedAmount(UlongID p_id)

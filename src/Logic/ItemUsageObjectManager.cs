@@ -117,13 +117,14 @@ namespace ElleLia.VF.Items.Inventory.Logic
 			// Manager inventory
 			bool shouldRemoveItem = item.UsableData.UsageType switch
 			{
-				UsageType.Subtract => true,
+				UsageType.Subtract => result,
 				UsageType.Durability => item.UsageValue <= 0f,
 				UsageType.Cooldown => false,
 				_ => false
 			};
 
-			// The removal does not depend on whether the use succeeded.
+			// A consumed item is removed only when its use succeeded; a durability item once it is
+			// worn out.
 			if (shouldRemoveItem)
 			{
 				_inventory.Remove(p_itemStack.Item.ID, p_itemStack.Item.GUID.ToString());

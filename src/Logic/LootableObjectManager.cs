@@ -245,7 +245,9 @@ namespace ElleLia.VF.Items.Inventory.Logic
             if (!Config.CanBeLootedIfEmpty)
             {
                 // Listens on whichever inventory is current at this moment. A later change to
-                // OverridenInventory is not followed.
+                // OverridenInventory is not followed. Removing first keeps one handler however
+                // often the lootable is looted.
+                Inventory.OnInventoryUpdate -= CheckIfEmpty;
                 Inventory.OnInventoryUpdate += CheckIfEmpty;
             }
         }

@@ -49,7 +49,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
 
         /// <summary>
         /// If the stats, inventory or statistic are missing, the condition is met at once so the
-        /// effect does not persist. Subscriptions are made only once across repeated activations.
+        /// effect does not persist. Repeated activations subscribe only once.
         /// </summary>
         public void Activate(IObjectContainer p_container)
         {
@@ -93,7 +93,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         }
 
         /// <summary>
-        /// Unsubscribes but keeps the references, so a later Activate does not subscribe again.
+        /// Unsubscribes and drops the references, so a later Activate subscribes again.
         /// </summary>
         public void Deactivate(IObjectContainer p_container)
         {
@@ -106,6 +106,9 @@ namespace ElleLia.VF.Items.Inventory.Logic
             {
                 _inventory.OnInventoryUpdate -= CheckWeight;    
             }
+
+            _maxWeightStat = null;
+            _inventory = null;
         }
         
         /// <summary>
@@ -118,6 +121,12 @@ namespace ElleLia.VF.Items.Inventory.Logic
         
         private void CheckWeight()
         {
+            // An update already under way when the condition was deactivated finds no references.
+            if (_inventory == null || _maxWeightStat == null)
+            {
+                return;
+            }
+
             var inventoryWeight = _inventory.TotalWeight;
             var maxWeight = _maxWeightStat.GetValue(true);
 

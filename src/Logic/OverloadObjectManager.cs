@@ -51,11 +51,13 @@ namespace ElleLia.VF.Items.Inventory.Logic
         public void EnableElement()
         {
             _inventory.OnInventoryUpdate += CheckItemsWeight;
+            _maxWeightStat.ValueUpdate += CheckItemsWeight;
         }
 
         public void DisableElement()
         {
             _inventory.OnInventoryUpdate -= CheckItemsWeight;
+            _maxWeightStat.ValueUpdate -= CheckItemsWeight;
         }
 
         /// <summary>

@@ -77,8 +77,9 @@ namespace ElleLia.VF.Items.Inventory.Presentation
 
         public void SetupController(IInventoryObjectManager p_inventory, IStatistic p_overrideMaxWeight, DragOptions p_dragOptions)
         {
-            // Unhooks the previous inventory and returns its slots to the pool before rebinding.
-            // Without this, the old inventory's events would keep changing this list.
+            // Unhooks the previous inventory and returns its slots to the pool before rebinding,
+            // deselecting and reporting each as RemoveSlotHandler does. Without this, the old
+            // inventory's events would keep changing this list.
             if (CurrentInventoryManager != null)
             {
                 _currentInventoryManager.OnInventoryUpdate     -= UpdateSilver;
@@ -89,6 +90,10 @@ namespace ElleLia.VF.Items.Inventory.Presentation
 
                 foreach (ItemSlot slot in _slotsLookup.Values)
                 {
+                    if (SelectedSlot == slot)
+                        SlotDeselectionHandler(SelectedSlot);
+
+                    OnSlotRemoved?.Invoke(slot);
                     ((InventorySlot)slot).ClearLogicInventoryStack();
                     PutBackSlotToPool(slot);
                 }

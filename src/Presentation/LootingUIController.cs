@@ -205,7 +205,9 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             _lootableInventoryUI.DragAndDropController.OnEndDrag -= ResetDragAreas;
             _lootableInventoryUI.OnTabChanged -= SetLootableCategoryLabel;
 
-            _clickedSlotInfo = null;
+            // Closes an amount box left open, which also removes its handlers and clears
+            // _clickedSlotInfo.
+            AmountBoxCloseHandler();
 
             // Removing this delegate gives camera rotation back to the player.
             _playerMovement.CanRotateCamera -= BlockRotation;
@@ -281,7 +283,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             if (CurrentLooting == null)
                 throw new NullReferenceException($"Looting interaction is null");
 
-            if (_selectedSlotInfo == null)
+            if (_selectedSlotInfo == null || _selectedSlotInfo.Slot.ItemStack == null)
                 return;
 
             ItemStack itemStack = _selectedSlotInfo.Slot.ItemStack;
