@@ -77,9 +77,9 @@ namespace ElleLia.VF.Items.Inventory.Presentation
 
         public void SetupController(IInventoryObjectManager p_inventory, IStatistic p_overrideMaxWeight, DragOptions p_dragOptions)
         {
-            // Unhooks the previous inventory and returns its slots to the pool before rebinding,
-            // deselecting and reporting each as RemoveSlotHandler does. Without this, the old
-            // inventory's events would keep changing this list.
+            // Unhooks the previous inventory and removes its slots through RemoveSlotHandler
+            // before rebinding. Without this, the old inventory's events would keep changing this
+            // list.
             if (CurrentInventoryManager != null)
             {
                 _currentInventoryManager.OnInventoryUpdate     -= UpdateSilver;
@@ -88,17 +88,11 @@ namespace ElleLia.VF.Items.Inventory.Presentation
                 _currentInventoryManager.OnRemoveStack         -= RemoveSlotHandler;
                 _currentInventoryManager.OnUpdateStack         -= UpdateSlotHandler;
 
-                foreach (ItemSlot slot in _slotsLookup.Values)
+                // A copy, since each removal changes the lookup.
+                foreach (ItemSlot slot in _slotsLookup.Values.ToArray())
                 {
-                    if (SelectedSlot == slot)
-                        SlotDeselectionHandler(SelectedSlot);
-
-                    OnSlotRemoved?.Invoke(slot);
-                    ((InventorySlot)slot).ClearLogicInventoryStack();
-                    PutBackSlotToPool(slot);
+                    RemoveSlotHandler(slot.ItemStack);
                 }
-
-                _slotsLookup.Clear();
             }
 
             // A null inventory leaves the panel cleared, but still bound to the old manager
