@@ -66,7 +66,7 @@ namespace ElleLia.VF.Example
             Food = Category("food");
             Weapons = Category("weapons");
             Misc = Category("misc");
-            Coin = Scheme(65537u, "coin", 0.01f, 1, true, Misc);
+            Coin = Scheme(InventoryUIController.SILVER_GUID, "coin", 0.01f, 1, true, Misc);
             RottenApple = Scheme(65542u, "rotten_apple", 0.2f, 0, true, Food);
             Apple = Scheme(65538u, "apple", 0.2f, 3, true, Food);
             Apple.Perish.PerishedScheme = RottenApple;

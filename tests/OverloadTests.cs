@@ -4,6 +4,7 @@ using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Statistics.Logic;
 using ElleLia.VF.Example;
+using ElleLia.VF.Items.Inventory.Data;
 using ElleLia.VF.Items.Inventory.Logic;
 using ElleLia.VF.Movement.Data;
 using ElleLia.VF.Movement.Logic;
@@ -34,7 +35,7 @@ namespace ElleLia.VF.Tests
             Assert.False(Move.TryJump());
             PlayerInventory.Remove(_scene.Sword);
             Assert.True(Move.TryJump());
-            Stat(196614u).SetBaseValue(0f);
+            Stat(InventorySceneConfigSO.MAX_WEIGHT_STAT_ID).SetBaseValue(0f);
             Assert.False(Move.TryJump());
         }
 
@@ -64,7 +65,7 @@ namespace ElleLia.VF.Tests
         public void ConditionIsMetAtEqualWeight()
         {
             _scene.Start();
-            IStatistic l_max = Stat(196614u);
+            IStatistic l_max = Stat(InventorySceneConfigSO.MAX_WEIGHT_STAT_ID);
             float l_weight = PlayerInventory.TotalWeight;
             OverloadEffectCondition l_condition = new OverloadEffectCondition();
             int l_met = 0;
@@ -104,7 +105,7 @@ namespace ElleLia.VF.Tests
 
             Assert.False(Move.TryJump());
             Assert.Equal(3f, Speed);
-            Stat(196614u).SetBaseValue(PlayerInventory.TotalWeight);
+            Stat(InventorySceneConfigSO.MAX_WEIGHT_STAT_ID).SetBaseValue(PlayerInventory.TotalWeight);
             Assert.True(Move.TryJump());
             Assert.Equal(5f, Speed);
         }

@@ -68,7 +68,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         {
             // Without a statistics manager, or without this statistic, the inventory has no weight
             // limit.
-            _maxWeightStat = Container.GetElement<IStatisticsObjectManager>(false)?.GetStatistic(new UintID(196614u));
+            _maxWeightStat = Container.GetElement<IStatisticsObjectManager>(false)?.GetStatistic(new UintID(InventorySceneConfigSO.MAX_WEIGHT_STAT_ID));
             for (int i = 0; i < Data.StartingItems.ItemsArray.Length; i++)
             {
                 if (Data.StartingItems.ItemsArray[i].ItemScheme == null)

@@ -3,6 +3,7 @@ using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Effects.Data;
 using ElleLia.Core.Save.Logic;
 using ElleLia.Core.Statistics.Logic;
+using ElleLia.VF.Items.Inventory.Data;
 using UnityEngine;
 
 namespace ElleLia.VF.Items.Inventory.Logic
@@ -15,7 +16,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         /// <summary>
         /// Must match the statistic ID used by OverloadObjectManager.
         /// </summary>
-        const uint MAX_WEIGHT_STAT = 196614;
+        const uint MAX_WEIGHT_STAT = InventorySceneConfigSO.MAX_WEIGHT_STAT_ID;
 
         [SerializeField]
         private bool _keyCondition = false;

@@ -2,6 +2,7 @@ using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Effects.Logic;
 using ElleLia.Core.Statistics.Logic;
+using ElleLia.VF.Items.Inventory.Data;
 using ElleLia.VF.Save.Logic;
 using UnityEngine;
 
@@ -39,7 +40,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             _stats = Container.GetElement<IStatisticsObjectManager>();
             // The max weight statistic is looked up by a fixed ID. The same ID appears in
             // OverloadEffectCondition.
-            _maxWeightStat = _stats.GetStatistic(new UintID(196614u));
+            _maxWeightStat = _stats.GetStatistic(new UintID(InventorySceneConfigSO.MAX_WEIGHT_STAT_ID));
             _inventory = Container.GetElement<IInventoryObjectManager>();
         }
 

@@ -38,7 +38,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             // The panel starts bound to the player's inventory. The statistic fetched here
             // replaces the inventory's own maximum weight in the weight text.
             SetupController(SceneContainer.Project.Player.GetElement<IInventoryObjectManager>(true),
-                SceneContainer.Project.Player.GetElement<IStatisticsObjectManager>(true).GetStatistic(new UintID(196614u), true), _data.DragOptions);
+                SceneContainer.Project.Player.GetElement<IStatisticsObjectManager>(true).GetStatistic(new UintID(InventorySceneConfigSO.MAX_WEIGHT_STAT_ID), true), _data.DragOptions);
 
             // Right-clicking a slot moves one item into a pouch transaction.
             OnSlotRightClicked += InventorySlotRightClickedHandler;
