@@ -1,4 +1,3 @@
-using ElleLia.Core.Architecture;
 using ElleLia.Core.Architecture.Data;
 using ElleLia.Core.Architecture.Logic;
 using ElleLia.Core.Save.Data;
@@ -569,13 +568,13 @@ namespace ElleLia.VF.Items.Inventory.Logic
         }
 
         public bool Remove(ItemReference p_itemReference) =>
-            Remove(new UlongID(((DatabaseElementSO)p_itemReference.ItemScheme).ElementID.Value), p_itemReference.CustomGuid, p_itemReference.GetAmount());
+            Remove(new UlongID(p_itemReference.ItemScheme.ElementID.Value), p_itemReference.CustomGuid, p_itemReference.GetAmount());
 
         public bool Remove(ulong p_itemID, string p_guid = "", int p_amount = 1) =>
             Remove(new UlongID(p_itemID), p_guid, p_amount);
 
         public bool Remove(ItemSchemeSO p_scheme, string p_guid = "", int p_amount = 1) =>
-            Remove(new UlongID(((DatabaseElementSO)p_scheme).ElementID.Value), p_guid, p_amount);
+            Remove(new UlongID(p_scheme.ElementID.Value), p_guid, p_amount);
 
         public bool Remove(Item p_item, int p_amount = 1) =>
             Remove(p_item.ID, p_item.GUID.ToString(), p_amount);
@@ -646,7 +645,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             HasItem(new UlongID(p_id), p_guid, p_amount);
 
         public bool HasItem(ItemSchemeSO p_scheme, string p_guid = "", int p_amount = 1) =>
-            HasItem(new UlongID(((DatabaseElementSO)p_scheme).ElementID.Value), p_guid, p_amount);
+            HasItem(new UlongID(p_scheme.ElementID.Value), p_guid, p_amount);
 
         public bool HasItem(ItemReference p_reference, string p_guid = "", int p_amount = 1) =>
             HasItem(p_reference.ItemScheme, p_guid, p_amount);
@@ -691,7 +690,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             var l_conditions = new List<(UlongID, string, int)>();
             for (int i = 0; i < p_items.Length; i++)
             {
-                UlongID l_itemID = new UlongID(((DatabaseElementSO)p_items[i].ItemScheme).ElementID.Value);
+                UlongID l_itemID = new UlongID(p_items[i].ItemScheme.ElementID.Value);
                 if (!HasItem(l_itemID, p_items[i].CustomGuid, p_items[i].GetAmount()))
                 {
                     return false;
@@ -786,7 +785,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
             GetStack(new UlongID(p_id), p_guid);
 
         public ItemStack GetStack(ItemSchemeSO p_scheme) =>
-            GetStack(new UlongID(((DatabaseElementSO)p_scheme).ElementID.Value), string.Empty);
+            GetStack(new UlongID(p_scheme.ElementID.Value), string.Empty);
 
         public ItemStack GetStack(ItemReference p_itemReference) =>
             GetStack(p_itemReference.ItemScheme);
@@ -854,7 +853,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
         }
 
         public ItemStack[] GetStacks(ItemSchemeSO p_itemScheme) =>
-            GetStacks(new UlongID(((DatabaseElementSO)p_itemScheme).ElementID.Value));
+            GetStacks(new UlongID(p_itemScheme.ElementID.Value));
 
 
         public ItemStack[] GetStacks(ItemReference p_itemReference) =>
