@@ -18,7 +18,7 @@ namespace ElleLia.VF.Items.Inventory.Logic
                 return;
             }
 
-            Dictionary<InspectorItem, int> dropButWasntEqual = new Dictionary<InspectorItem, int>();
+            Dictionary<InspectorItem, int> droppedAmounts = new Dictionary<InspectorItem, int>();
             for (int i = 0; i < p_loot.Length; i++)
             {
                 var loot = p_loot[i];
@@ -41,16 +41,16 @@ namespace ElleLia.VF.Items.Inventory.Logic
                     
                     // Missing items start at zero, so repeated drops of one item are summed into a
                     // single Add.
-                    dropButWasntEqual.TryGetValue(loot.Item, out var amount);
+                    droppedAmounts.TryGetValue(loot.Item, out var amount);
 
                     // The bonus scales each roll's amount: 3, then 2 at 50%, gives (int)4.5 + 3 = 7.
                     amount += (int)(MathUtils.GetWithinRange(p_loot[i].Probabilities[j].AmountRange) * (1 + p_additionalAmountPercentage));
                     
-                    dropButWasntEqual[p_loot[i].Item] = amount;
+                    droppedAmounts[p_loot[i].Item] = amount;
                 }
             }
 
-            foreach (var pair in dropButWasntEqual)
+            foreach (var pair in droppedAmounts)
             {
                 p_inventory.Add(pair.Key.ItemReference.ItemScheme, pair.Key.ItemReference.CustomGuid, pair.Value);
             }

@@ -31,9 +31,9 @@ namespace ElleLia.VF.Items.Inventory.Presentation
         /// The slot info is needed by OnSliderValueChanged, so this must run before the slider can
         /// move. The callbacks stay set until deactivation.
         /// </summary>
-        public void SetAmountPanel(InventorySlotInfo pSlotInfo, Action p_accept, Action p_cancel)
+        public void SetAmountPanel(InventorySlotInfo p_slotInfo, Action p_accept, Action p_cancel)
         {
-            InventorySlotInfo = pSlotInfo;
+            InventorySlotInfo = p_slotInfo;
             OnAccept = p_accept;
             OnCancel = p_cancel;
 

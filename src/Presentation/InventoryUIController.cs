@@ -193,13 +193,13 @@ namespace ElleLia.VF.Items.Inventory.Presentation
         private void InventorySlotRightClickedHandler()
         {
             // Assumes a slot is selected when the right-click event fires.
-            Item itemSZ = SelectedSlot.ItemStack.Item;
+            Item item = SelectedSlot.ItemStack.Item;
 
             // Only one item is removed, which is the default amount. It goes into the transaction
             // only if the removal succeeded, so the item is never duplicated.
-            if (_currentInventoryManager.Remove(itemSZ))
+            if (_currentInventoryManager.Remove(item))
             {
-                _pouchesManager.CreateOrGetTransaction().Add(itemSZ);
+                _pouchesManager.CreateOrGetTransaction().Add(item);
             }
         }
 

@@ -20,7 +20,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
     {
         private readonly ICoroutinesProjectManager _coroutinesManager;
         private readonly IMovementPlayerManager _playerMovement;
-        private readonly IInventorySceneManager _inventoryManager;
+        private readonly IInventorySceneManager _inventorySceneManager;
         private readonly IInputSceneManager _inputSceneManager;
         private readonly LootingUISFXCollection _sfxCollection;
         private readonly Camera _currentCamera;

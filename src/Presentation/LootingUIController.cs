@@ -43,7 +43,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
         {
             _coroutinesManager = SceneContainer.Project.GetElement<ICoroutinesProjectManager>();
             _playerMovement = SceneContainer.Project.Player.GetElement<IMovementPlayerManager>();
-            _inventoryManager = SceneContainer.GetElement<IInventorySceneManager>();
+            _inventorySceneManager = SceneContainer.GetElement<IInventorySceneManager>();
             _inputSceneManager = SceneContainer.GetElement<IInputSceneManager>();
             // UI input stays enabled only while this panel is active.
             _inputSceneManager.EnableUiInput += () => IsActive;
@@ -341,7 +341,7 @@ namespace ElleLia.VF.Items.Inventory.Presentation
             if (p_playSFX)
                 _sfxCollection.MoveButtonSFX?.Post(_currentCamera.gameObject);
 
-            _inventoryManager.MoveItem(p_from, p_to, p_item, p_amount);
+            _inventorySceneManager.MoveItem(p_from, p_to, p_item, p_amount);
         }
 
         private void MoveAllItems(IInventoryObjectManager p_from, IInventoryObjectManager p_to)
