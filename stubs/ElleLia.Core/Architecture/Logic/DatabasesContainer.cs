@@ -9,29 +9,16 @@ namespace ElleLia.Core.Architecture.Logic
     /// </summary>
     internal class DatabasesContainer : IDatabasesContainer
     {
-        private readonly ScriptableObject[] _databases;
+        private readonly ElementCollection _databases = new ElementCollection();
 
         public DatabasesContainer(ScriptableObject[] p_databases)
         {
-            _databases = p_databases ?? new ScriptableObject[0];
+            foreach (ScriptableObject l_database in p_databases ?? new ScriptableObject[0])
+            {
+                _databases.Add(l_database);
+            }
         }
 
-        public T GetElement<T>(bool p_required = true) where T : ScriptableObject
-        {
-            foreach (ScriptableObject l_database in _databases)
-            {
-                if (l_database is T l_found)
-                {
-                    return l_found;
-                }
-            }
-
-            if (p_required)
-            {
-                Debug.LogError($"No database of type {typeof(T).Name}!");
-            }
-
-            return null;
-        }
+        public T GetElement<T>(bool p_required = true) where T : ScriptableObject => _databases.Get<T>(p_required, "project databases");
     }
 }
